@@ -93,8 +93,8 @@ namespace TextureMove
             float dt = Time.deltaTime;
             // The step scales with frame time, so at 60 fps speedX 0.02 moves about 0.00033 UV per
             // frame.
-            float offsetX = speedX * dt;
-            float offsetY = speedY * dt;
+            float stepX = speedX * dt;
+            float stepY = speedY * dt;
 
             for (int i = 0; i < materials.Count; i++)
             {
@@ -104,8 +104,8 @@ namespace TextureMove
                 Vector2 offset = material.GetTextureOffset(id);
                 // Repeat wraps each axis into [0, 1), so 0.99 + 0.02 becomes 0.01 and the offset
                 // never grows without bound.
-                offset.x = Mathf.Repeat(offset.x + offsetX, 1f);
-                offset.y = Mathf.Repeat(offset.y + offsetY, 1f);
+                offset.x = Mathf.Repeat(offset.x + stepX, 1f);
+                offset.y = Mathf.Repeat(offset.y + stepY, 1f);
                 material.SetTextureOffset(id, offset);
             }
         }
