@@ -18,9 +18,9 @@ foreach (Type type in typeof(PluginInfo).Assembly.GetTypes())
 string[] maps = { "_EmissionMap", "_EmissiveColorMap", "_MainTex" };
 GameObject lava = new();
 Renderer renderer = lava.AddComponent<MeshRenderer>();
-renderer.materials = Array.ConvertAll(maps, map => new Material());
+renderer.sharedMaterials = Array.ConvertAll(maps, map => new Material());
 for (int i = 0; i < maps.Length; i++)
-    renderer.materials[i].SetTexture(maps[i], new Texture2D(1, 1));
+    renderer.sharedMaterials[i].SetTexture(maps[i], new Texture2D(1, 1));
 lava.AddComponent<LavaEmissionScroller>();
 
 for (int frame = 1; frame <= 4; frame++)
@@ -28,7 +28,7 @@ for (int frame = 1; frame <= 4; frame++)
     lava.RunFrame(15f);
     for (int i = 0; i < maps.Length; i++)
     {
-        Vector2 offset = renderer.materials[i].GetTextureOffset(Shader.PropertyToID(maps[i]));
+        Vector2 offset = renderer.sharedMaterials[i].GetTextureOffset(Shader.PropertyToID(maps[i]));
         Console.WriteLine($"frame {frame} {maps[i]}: ({offset.x:F3}, {offset.y:F3})");
     }
 }

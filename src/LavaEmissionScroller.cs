@@ -41,7 +41,7 @@ namespace TextureMove
             Renderer[] renderers = GetComponentsInChildren<Renderer>(true);
             for (int i = 0; i < renderers.Length; i++)
             {
-                Material[] instanced = renderers[i].materials;
+                Material[] instanced = renderers[i].sharedMaterials;
                 bool changed = false;
                 for (int m = 0; m < instanced.Length; m++)
                 {
@@ -61,10 +61,10 @@ namespace TextureMove
                     materials.Add(new LavaMaterial { material = instance, propertyId = emissionId });
                 }
 
-                // The materials getter hands back an array, so edited slots only reach the
+                // The getter hands back an array, so edited slots only reach the
                 // renderer once the array is assigned back.
                 if (changed)
-                    renderers[i].materials = instanced;
+                    renderers[i].sharedMaterials = instanced;
             }
 
             if (materials.Count == 0)

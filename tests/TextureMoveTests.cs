@@ -25,16 +25,16 @@ public class TextureMoveTests
         shared.SetTextureOffset(emission, new Vector2 { x = 0.99f });
         GameObject lava = new(), child = new();
         Renderer renderer = lava.AddComponent<MeshRenderer>(), childRenderer = child.AddComponent<MeshRenderer>();
-        renderer.materials = [shared, plain, null, both];
-        childRenderer.materials = [childSource];
-        new GameObject().AddComponent<MeshRenderer>().materials = [shared];
+        renderer.sharedMaterials = [shared, plain, null, both];
+        childRenderer.sharedMaterials = [childSource];
+        new GameObject().AddComponent<MeshRenderer>().sharedMaterials = [shared];
         child.SetParent(lava);
         child.SetActive(false);
         lava.AddComponent<LavaEmissionScroller>();
         lava.RunFrame(1f);
 
-        Material[] slots = renderer.materials;
-        Material childCopy = childRenderer.materials[0];
+        Material[] slots = renderer.sharedMaterials;
+        Material childCopy = childRenderer.sharedMaterials[0];
         Assert.Equal([plain, null], slots[1..3]);
         Assert.Equal(0.99f, shared.GetTextureOffset(emission).x);
         Assert.Equal(0.01f, slots[0].GetTextureOffset(emission).x, 4);
@@ -52,14 +52,14 @@ public class TextureMoveTests
         Material plain = Make("_MainTex");
         GameObject rock = new();
         Renderer renderer = rock.AddComponent<MeshRenderer>();
-        renderer.materials = [plain];
+        renderer.sharedMaterials = [plain];
         StringWriter output = new();
         Console.SetOut(output);
         rock.AddComponent<LavaEmissionScroller>();
         rock.RunFrame(1f);
 
         Assert.Contains("no emission texture found", output.ToString());
-        Assert.Same(plain, renderer.materials[0]);
+        Assert.Same(plain, renderer.sharedMaterials[0]);
         Assert.Equal(default, plain.GetTextureOffset(Shader.PropertyToID("_MainTex")));
     }
 

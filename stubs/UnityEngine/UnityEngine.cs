@@ -77,7 +77,7 @@ namespace UnityEngine
         private Material[] slots = new Material[0];
 
         // As in the engine, the getter hands back a copy.
-        public Material[] materials
+        public Material[] sharedMaterials
         {
             get => (Material[])slots.Clone();
             set => slots = value;
